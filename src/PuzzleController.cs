@@ -233,6 +233,18 @@ public class PuzzleController : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// Shows the next hidden piece where the intro left it at zero scale, so that it can be grabbed,
+	/// in place of the piece just placed.
+	/// </summary>
+	public void showNextItem(PuzzleItemController item)
+	{
+		PuzzleItemController next = hiddenPieces[0];
+		hiddenPieces.RemoveAt(0);
+		next.placeholder = item.placeholder;
+		next.transform.DOScale(new Vector3(1.5f,1.5f,1f),0.3f);
+	}
+	
 	public void process()
 	{
 		foreach(PuzzleItemController piece in pieces)
