@@ -19,6 +19,8 @@ public abstract class GameTest
 		// A new run starts with AudioController's defaults; the static fields outlive a test.
 		PlayerPrefs.SetInt("sounds_enabled", 1);
 		PlayerPrefs.SetInt("music_enabled", 1);
+		PlayerPrefs.SetFloat("sounds_volume", 1);
+		PlayerPrefs.SetFloat("music_volume", 1);
 		storedSettings?.Invoke();
 		Scene.Build();
 	}
