@@ -33,9 +33,10 @@ namespace Host
 				return;
 			}
 			GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
-			if (words.Length > 1 && target == null && words[0] != "wait")
+			string missing = words.Skip(1).Take(words[0] == "drag" ? 2 : 1).FirstOrDefault(name => GameObject.Find(name) == null);
+			if (missing != null && words[0] != "wait")
 			{
-				Console.WriteLine("no active object named " + words[1]);
+				Console.WriteLine("no active object named " + missing);
 				return;
 			}
 			switch (words[0])
