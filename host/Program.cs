@@ -32,13 +32,15 @@ namespace Host
 			{
 				return;
 			}
-			GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
-			string missing = words.Skip(1).Take(words[0] == "drag" ? 2 : 1).FirstOrDefault(name => GameObject.Find(name) == null);
-			if (missing != null && words[0] != "wait")
+			string[] names = words[0] == "wait" ? new string[0] : words.Skip(1).Take(words[0] == "drag" ? 2 : 1).ToArray();
+			GameObject[] named = names.Select(GameObject.Find).ToArray();
+			int missing = Array.IndexOf(named, null);
+			if (missing >= 0)
 			{
-				Console.WriteLine("no active object named " + missing);
+				Console.WriteLine("no active object named " + names[missing]);
 				return;
 			}
+			GameObject target = named.FirstOrDefault();
 			switch (words[0])
 			{
 				case "tap":
@@ -46,8 +48,7 @@ namespace Host
 					Finger(target.transform.position, TouchPhase.Ended);
 					break;
 				case "drag":
-					GameObject end = GameObject.Find(words[2]);
-					Vector3 from = target.transform.position, to = end.transform.position;
+					Vector3 from = target.transform.position, to = named[1].transform.position;
 					Finger(from, TouchPhase.Began);
 					for (int step = 1; step <= 10; step++)
 					{
