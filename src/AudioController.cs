@@ -109,7 +109,7 @@ public static class AudioController
     {
         foreach (AudioSource source in sources)
         {
-            // Unpausing calls Play only when the channel is enabled, so a disabled channel stays
+            // Unpausing resumes only when the channel is enabled, so a disabled channel stays
             // paused.
             if (pause)
             {
@@ -117,7 +117,7 @@ public static class AudioController
             }
             else if (enabled)
             {
-                source.Play();
+                source.UnPause();
             }
         }
     }

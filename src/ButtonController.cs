@@ -238,6 +238,7 @@ public class ButtonController : InputBase
     }
     public void ResumeButton()
     {
+        PlaygroundController.Instance.resumeButton.GetComponent<Collider2D>().enabled = false;
         PlaygroundController.Instance.pausePannel.DOMoveX(PlaygroundController.Instance.pausePannel.position.x - 6, 0.5f);
         PlaygroundController.Instance.resumeButton.transform.DOScale(new Vector3(0,0.7f,1), 0.2f).OnComplete(delegate () {
             PlaygroundController.Instance.pauseButton.transform.DOScale(new Vector3(0.7f,0.7f,1), 0.2f).OnComplete(delegate () {

@@ -157,7 +157,9 @@ public class CharacterAnimatorController : MonoBehaviour
                     PlaygroundController.Instance.claraController.sayThankYou();
                 DG.Tweening.DOVirtual.DelayedCall(8,delegate()
                 {
-                    GameManager.Instance.LayoutTransition(GameManager.Scenes.Menu);
+                    // Only while the final scene still shows; back may have left it already.
+                    if(PlaygroundController.Instance.finalScene.activeSelf)
+                        GameManager.Instance.LayoutTransition(GameManager.Scenes.Menu);
 
                     });
                 });

@@ -100,7 +100,7 @@ public class PuzzleController : MonoBehaviour
 		
 		foreach(PuzzleItemController piece in pieces)
 		{
-			piece.transform.localPosition = Vector2.zero;
+			piece.transform.localPosition = new Vector3(0, 0, piece.transform.localPosition.z);
 			piece.GetComponent<Collider2D>().enabled = false;
 		}
 
@@ -131,7 +131,9 @@ public class PuzzleController : MonoBehaviour
 			{
 				it.transform.DOScale(Vector3.one,0.5f);
 				it.transform.DORotate(Vector3.zero, 0.3f);
-				it.transform.DOMove(PlaygroundController.Instance.puzzle.piecesGroup.transform.position,0.4f).OnComplete(()=>
+				it.transform.DOMove(new Vector3(PlaygroundController.Instance.puzzle.piecesGroup.transform.position.x,
+				                                PlaygroundController.Instance.puzzle.piecesGroup.transform.position.y,
+				                                it.transform.position.z),0.4f).OnComplete(()=>
 				{
 					it.transform.DOScale(new Vector3(1.5f,1.5f,1f),0.5f).OnComplete(()=>
 					{

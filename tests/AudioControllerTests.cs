@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,23 @@ public class AudioControllerTests
 		AudioController.EnableSounds(true);
 		AudioController.Pause(false);
 		Assert.True(source.isPlaying);
+	}
+
+	[Fact]
+	public void UnpausingGoesOnWhereItPausedAndLeavesFinishedSoundsDone()
+	{
+		AudioSource finished = new GameObject("finished").AddComponent<AudioSource>();
+		AudioController.PlayStream(finished, source.clip);
+		Program.Run("wait 0.6");
+		AudioController.PlayStream(source);
+		Program.Run("wait 0.6");
+		AudioController.Pause(true);
+		Program.Run("wait 1");
+		AudioController.Pause(false);
+		Assert.False(finished.isPlaying);
+		Assert.True(source.isPlaying);
+		Program.Run("wait 0.6");
+		Assert.False(source.isPlaying);
 	}
 
 	[Fact]

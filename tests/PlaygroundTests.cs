@@ -84,7 +84,8 @@ public class PlaygroundTests : GameTest
 		Assert.All(Puzzle.pieces, p => Assert.False(p.GetComponent<Collider2D>().enabled));
 		Run("tap Music");
 		Assert.Equal(0, LanguageAudio.Instance.ClaraCrying.volume);
-		Run("tap Resume", "wait 1");
+		// A second tap while Resume shrinks finds its collider off.
+		Run("tap Resume", "tap Resume", "wait 1");
 		Assert.Equal(x, panel.position.x, 3);
 		Assert.Equal(0, PlaygroundController.Instance.resumeButton.transform.localScale.x);
 		Assert.Equal(Scene.Pieces, Puzzle.pieces.Count(p => p.GetComponent<Collider2D>().enabled));

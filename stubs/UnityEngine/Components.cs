@@ -90,6 +90,7 @@ namespace UnityEngine
 		public bool loop;
 		public float volume = 1;
 		bool playing;
+		bool paused;
 		float startTime;
 
 		/// <summary>
@@ -103,6 +104,7 @@ namespace UnityEngine
 		public void Play()
 		{
 			playing = true;
+			paused = false;
 			startTime = Time.time;
 			if (clip != null)
 			{
@@ -110,14 +112,34 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// Keeps the point reached, so UnPause goes on from there; a stopped or finished source
+		/// stays stopped.
+		/// </summary>
 		public void Pause()
 		{
+			if (isPlaying)
+			{
+				paused = true;
+				startTime = Time.time - startTime;
+			}
 			playing = false;
+		}
+
+		public void UnPause()
+		{
+			if (paused)
+			{
+				playing = true;
+				paused = false;
+				startTime = Time.time - startTime;
+			}
 		}
 
 		public void Stop()
 		{
 			playing = false;
+			paused = false;
 		}
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1)
