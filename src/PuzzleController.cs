@@ -216,7 +216,9 @@ public class PuzzleController : MonoBehaviour
 		{
 			DOVirtual.DelayedCall(6f,()=>
 			{
-				GameManager.Instance.LayoutTransition(GameManager.Scenes.Levels);
+				// Only while this level still shows; back may have left it already.
+				if(this != null)
+					GameManager.Instance.LayoutTransition(GameManager.Scenes.Levels);
 			});
 		})
 		.OnComplete(()=>

@@ -137,6 +137,9 @@ public class PlaygroundTests : GameTest
 		Assert.NotNull(GameObject.Find("PlaygroundScreen"));
 		Run("wait 0.2");
 		Assert.NotNull(GameObject.Find("LevelScreen"));
+		// Left by back during the slide, the level no longer opens the level screen.
+		Run("tap 0", "wait 3", "event Peppa Movebg", "wait 1", "back", "tap Play", "tap 0", "wait 6");
+		Assert.NotNull(GameObject.Find("PlaygroundScreen"));
 	}
 
 	[Fact]
