@@ -109,21 +109,21 @@ public class PuzzleController : MonoBehaviour
 		{
 			// A per-iteration copy so the tween callbacks see this piece's index rather than the
 			// final loop value.
-			int num = i;
+			int index = i;
 
-			if(num < showedPlaceholders.Count)
+			if(index < showedPlaceholders.Count)
 			{
-				pieces[num].placeholder = showedPlaceholders[num];
+				pieces[index].placeholder = showedPlaceholders[index];
 			}
 			else
 			{
-				hiddenPieces.Add(pieces[num]);
+				hiddenPieces.Add(pieces[index]);
 			}
 
 			// Divides by zero if there are no shown placeholders.
-			int j = num%showedPlaceholders.Count;
+			int j = index%showedPlaceholders.Count;
 
-			PuzzleItemController it = pieces[num];
+			PuzzleItemController it = pieces[index];
 			
 			it.transform.DOScale(new Vector3(1.5f,1.5f,1f),0.5f).SetDelay(0.3f).OnStart(()=>{
 				it.transform.DORotate(new Vector3(0f, 0f, Random.Range(0, PlaygroundController.RandomSign() * 30)), 0.4f);
@@ -140,7 +140,7 @@ public class PuzzleController : MonoBehaviour
 						
 						// Colliders turn on only after the intro tweens finish, so pieces can't be
 						// grabbed mid-animation; hidden pieces end at zero scale.
-						if(num < showedPlaceholders.Count)
+						if(index < showedPlaceholders.Count)
 						{
 							it.GetComponent<Collider2D>().enabled = true; 
 						}
