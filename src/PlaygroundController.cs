@@ -88,7 +88,7 @@ public class PlaygroundController : BaseController
 
 	
 		// LevelNumber indexes puzzlesList from zero, so it must be below the list's count.
-		GameObject gameObj = Instantiate(puzzlesList[LevelNumber]) as GameObject;
+		GameObject gameObj = Instantiate(puzzlesList[LevelNumber]);
 		puzzle = gameObj.GetComponent<PuzzleController>();
 		
 		puzzle.BG.transform.position = Vector3.zero;

@@ -31,9 +31,9 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static Object Instantiate(Object original)
+		public static T Instantiate<T>(T original) where T : Object
 		{
-			return GameObject.Clone((GameObject)original);
+			return (T)(Object)GameObject.Clone(original as GameObject);
 		}
 
 		/// <summary>
