@@ -33,7 +33,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)(Object)GameObject.Clone(original as GameObject);
+			return (T)(Object)GameObject.Clone((GameObject)(Object)original);
 		}
 
 		/// <summary>
